@@ -16,7 +16,7 @@ public class PoliceAI : MonoBehaviour
 	float verticalSpeed ;
 	CharacterController character;
 	public float dampingLook = 6.0f;
-	bool attack=true;
+	bool attack=false;
 	bool Reload;
 	RaycastHit hit;
 	public Transform PosGo;
@@ -129,13 +129,13 @@ public class PoliceAI : MonoBehaviour
 		if ((Time.time - curTime >= this.timeBetweenFireShots))
 		{  
 			
-			GameObject clone1 = Instantiate(muzleFlash,PosGo.transform.position,PosGo.transform.rotation) as GameObject;
-			Destroy(clone1,.1f);
 			curTime =0;
-			// With 20 bullets, 20 shots decrement the count and the 21st only flashes and flags a
+			// With 20 bullets, 20 shots flash and decrement the count and the 21st only flags a
 			// reload.
 			if(Bullets > 0)
 			{
+				GameObject clone1 = Instantiate(muzleFlash,PosGo.transform.position,PosGo.transform.rotation) as GameObject;
+				Destroy(clone1,.1f);
 				Bullets--;
 			}
 			else 

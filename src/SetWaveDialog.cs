@@ -29,8 +29,8 @@ public class SetWaveDialog : MonoBehaviour
 
 	string getMessage()
 	{
-		// Random.Range(0,5) yields 0 to 4 only.
-		int x = Random.Range (0,5);
+		// Random.Range(0,6) yields 0 to 5, one for each message.
+		int x = Random.Range (0,6);
 		switch(x)
 		{
 		case(0):return "Your City is under attack, Save you city and be a Hero!";

@@ -112,7 +112,7 @@ public class Spawner1 : MonoBehaviour
 			}
 			else if(enemy8==null)
 			{
-				enemy8 = Instantiate(Enemy8,instPoint6.position,Quaternion.identity)as GameObject;
+				enemy8 = Instantiate(Enemy8,instPoint8.position,Quaternion.identity)as GameObject;
 				SpawnerManager.ENEMIES_GENERATED++;
 			}
 		}
@@ -244,8 +244,7 @@ public class Spawner1 : MonoBehaviour
 		}
 	}
 	/// <summary>
-	/// Officers are tracked in up to six fields, and each call overwrites them. Waves 4 and above
-	/// place two copies of Police1 at PPoint1, held in pol1 and pol3.
+	/// Officers are tracked in up to six fields, and each call overwrites them.
 	/// </summary>
 	void GeneratePolice(int w)
 	{
@@ -269,7 +268,7 @@ public class Spawner1 : MonoBehaviour
 		else if(w==4)
 		{
 			pol1=Instantiate(Police1,PPoint1.position,Quaternion.identity)as GameObject;
-			pol3=Instantiate(Police1,PPoint1.position,Quaternion.identity)as GameObject;
+			pol3=Instantiate(Police3,PPoint3.position,Quaternion.identity)as GameObject;
 			pol4=Instantiate(Police4,PPoint4.position,Quaternion.identity)as GameObject;
 			pol6=Instantiate(Police6,PPoint6.position,Quaternion.identity)as GameObject;
 		}
@@ -277,7 +276,7 @@ public class Spawner1 : MonoBehaviour
 		{
 			pol1=Instantiate(Police1,PPoint1.position,Quaternion.identity)as GameObject;
 			pol2=Instantiate(Police2,PPoint2.position,Quaternion.identity)as GameObject;
-			pol3=Instantiate(Police1,PPoint1.position,Quaternion.identity)as GameObject;
+			pol3=Instantiate(Police3,PPoint3.position,Quaternion.identity)as GameObject;
 			pol4=Instantiate(Police4,PPoint4.position,Quaternion.identity)as GameObject;
 			pol5=Instantiate(Police5,PPoint5.position,Quaternion.identity)as GameObject;
 			pol6=Instantiate(Police6,PPoint6.position,Quaternion.identity)as GameObject;
