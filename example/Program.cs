@@ -81,7 +81,7 @@ public static class Program
 			officer.root = officer.PosGo = police.transform;
 			officer.AttackPoint = Place("AttackPoint" + n, n * 3 - 10, 0, 3);
 			officer.tagname = "Player";
-			officer.moveSpeed = 0.2f;
+			officer.moveSpeed = 6f;
 			officer.muzleFlash = flash;
 			officer.Bullets = 2;
 			officer.timeBetweenFireShots = 0.25f;

@@ -109,7 +109,7 @@ public class PoliceAI : MonoBehaviour
 			root.animation.Play(RunAnim.name);
 			Quaternion rotation =Quaternion.LookRotation(target-transform.position);
 			transform.rotation=Quaternion.Slerp(transform.rotation,rotation,Time.deltaTime*dampingLook);
-			collisionFlags = character.Move(delta.normalized * moveSpeed + new Vector3(0,verticalSpeed,0) * Time.deltaTime);
+			collisionFlags = character.Move((delta.normalized * moveSpeed + new Vector3(0,verticalSpeed,0)) * Time.deltaTime);
 		}
 	}
 

@@ -132,9 +132,10 @@ public class JobTests
 	public void J6_AnOfficerFallsAndRunsToItsPostThenAttacks()
 	{
 		PoliceAI officer = Officer();
-		float dt = 1 / 30f, y = officer.transform.position.y;
+		float dt = 1 / 30f, y = officer.transform.position.y, z = officer.transform.position.z;
 		Steps(1, dt);
 		Assert.True(officer.animation.IsPlaying("Run"));
+		Assert.Equal(z + officer.moveSpeed * dt, officer.transform.position.z, 4);
 		Assert.Equal(y - 20 * dt * dt, officer.transform.position.y, 4);
 		Steps(1, dt);
 		Assert.Equal(y - 60 * dt * dt, officer.transform.position.y, 4);
