@@ -1,5 +1,5 @@
-// One test a job of the game's scripts (J1 to J10 of ../shared/JOBS.md), then the rules they rest on. Each builds the
-// example's scene and runs frames through the engine stand-in's Engine.Step, as the engine runs the scripts.
+// One test a job of the game's scripts, then the rules they rest on. Each builds the example's scene and runs frames
+// through the engine stand-in's Engine.Step, as the engine runs the scripts.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -52,7 +52,7 @@ public class JobTests
 	[InlineData(3, new[] { 3, 10, 8, 9 }, new[] { 1, 4, 5 }, 4)]
 	[InlineData(4, new[] { 3, 1, 7, 2, 8 }, new[] { 1, 3, 4, 6 }, 5)]
 	[InlineData(5, new[] { 3, 1, 7, 2, 8, 9, 6 }, new[] { 1, 2, 3, 4, 5, 6 }, 7)]
-	public void J1_StartSpawnsTheOpeningSetOfTheWave(int wave, int[] enemies, int[] police, int generated)
+	public void StartSpawnsTheOpeningSetOfTheWave(int wave, int[] enemies, int[] police, int generated)
 	{
 		SpawnerManager.WAVE = wave;
 		Steps(1);
@@ -62,7 +62,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J2_TopUpRefillsTheFirstEmptySlotAtItsOwnPointOneAFrameUpToTheTarget()
+	public void TopUpRefillsTheFirstEmptySlotAtItsOwnPointOneAFrameUpToTheTarget()
 	{
 		SpawnerManager.WAVE = 4;
 		SpawnerManager.ENEMIES_TO_BEKILLED = 6;
@@ -89,7 +89,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J3_TheWaveClearsOnlyWhenTheKillsEqualTheTarget()
+	public void TheWaveClearsOnlyWhenTheKillsEqualTheTarget()
 	{
 		SpawnerManager.ENEMIES_TO_BEKILLED = 2;
 		foreach (int kills in new[] { 1, 3 })
@@ -107,7 +107,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J4_GenerateFirstSpawnsTheOpeningSetOfTheCurrentWave()
+	public void GenerateFirstSpawnsTheOpeningSetOfTheCurrentWave()
 	{
 		Steps(1);
 		SpawnerManager.WAVE = 2;
@@ -119,7 +119,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J5_AnOfficerStartsWithTheReloadClipAtHalfSpeedFacingItsPost()
+	public void AnOfficerStartsWithTheReloadClipAtHalfSpeedFacingItsPost()
 	{
 		PoliceAI officer = Officer();
 		SpawnerManager.GAME_PAUSED = true;
@@ -129,7 +129,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J6_AnOfficerFallsAndRunsToItsPostThenAttacks()
+	public void AnOfficerFallsAndRunsToItsPostThenAttacks()
 	{
 		PoliceAI officer = Officer();
 		float dt = 1 / 30f, y = officer.transform.position.y, z = officer.transform.position.z;
@@ -148,7 +148,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J7_AnOfficerAtItsPostShootsAfterTimeBetweenFireShots()
+	public void AnOfficerAtItsPostShootsAfterTimeBetweenFireShots()
 	{
 		PoliceAI officer = Officer();
 		officer.AttackPoint = officer.transform;
@@ -165,7 +165,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J7_AnEmptyMagazineReloadsWithoutAFlashAndHoldsFireWhileTheReloadClipPlays()
+	public void AnEmptyMagazineReloadsWithoutAFlashAndHoldsFireWhileTheReloadClipPlays()
 	{
 		PoliceAI officer = Officer();
 		officer.AttackPoint = officer.transform;
@@ -186,7 +186,7 @@ public class JobTests
 	[InlineData("LEVEL_CLEARED")]
 	[InlineData("GAME_PAUSED")]
 	[InlineData("GAMEOVER")]
-	public void J8_OfficersFreeze(string flag)
+	public void OfficersFreeze(string flag)
 	{
 		PoliceAI officer = Officer();
 		Vector3 position = officer.transform.position;
@@ -196,7 +196,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J9_TheWaveDialogShowsTheWaveTargetScoreAndBonus()
+	public void TheWaveDialogShowsTheWaveTargetScoreAndBonus()
 	{
 		SetWaveDialog dialog = Program.BuildDialog();
 		SpawnerManager.WAVE = 3;
@@ -226,7 +226,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J10_ClosingTheDialogRemovesItsPointOnce()
+	public void ClosingTheDialogRemovesItsPointOnce()
 	{
 		SetWaveDialog dialog = Program.BuildDialog();
 		for (int i = 0; i < 2; i++)
