@@ -78,7 +78,7 @@ public class PoliceAI : MonoBehaviour
 	/// </summary>
 	bool IsGrounded()
 	{
-		return (((collisionFlags & CollisionFlags.CollidedBelow) != 0)? true:false);
+		return (collisionFlags & CollisionFlags.CollidedBelow) != 0;
 	}
 
 	void patrol()
