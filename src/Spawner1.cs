@@ -246,33 +246,33 @@ public class Spawner1 : MonoBehaviour
 	/// <summary>
 	/// Officers are tracked in up to six fields, and each call overwrites them.
 	/// </summary>
-	void GeneratePolice(int w)
+	void GeneratePolice(int wave)
 	{
-		if(w==1)
+		if(wave==1)
 		{
 			pol1=Instantiate(Police1,PPoint1.position,Quaternion.identity)as GameObject;
 			pol2=Instantiate(Police3,PPoint3.position,Quaternion.identity)as GameObject;
 		}
-		else if(w==2)
+		else if(wave==2)
 		{
 			pol1=Instantiate(Police1,PPoint1.position,Quaternion.identity)as GameObject;
 			pol2=Instantiate(Police2,PPoint2.position,Quaternion.identity)as GameObject;
 			pol3=Instantiate(Police3,PPoint3.position,Quaternion.identity)as GameObject;
 		}
-		else if(w==3)
+		else if(wave==3)
 		{
 			pol1=Instantiate(Police1,PPoint1.position,Quaternion.identity)as GameObject;
 			pol4=Instantiate(Police4,PPoint4.position,Quaternion.identity)as GameObject;
 			pol5=Instantiate(Police5,PPoint5.position,Quaternion.identity)as GameObject;
 		}
-		else if(w==4)
+		else if(wave==4)
 		{
 			pol1=Instantiate(Police1,PPoint1.position,Quaternion.identity)as GameObject;
 			pol3=Instantiate(Police3,PPoint3.position,Quaternion.identity)as GameObject;
 			pol4=Instantiate(Police4,PPoint4.position,Quaternion.identity)as GameObject;
 			pol6=Instantiate(Police6,PPoint6.position,Quaternion.identity)as GameObject;
 		}
-		else if(w>4)
+		else if(wave>4)
 		{
 			pol1=Instantiate(Police1,PPoint1.position,Quaternion.identity)as GameObject;
 			pol2=Instantiate(Police2,PPoint2.position,Quaternion.identity)as GameObject;
